@@ -1,0 +1,1 @@
+public enum InterfaceMode { Game, Win, Lose }
