@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 
 // The host: sizes the screen, builds the level, then reads "VERTICAL HORIZONTAL SECONDS" lines (the
-// keyboard axes) and runs 50 frames a second, printing the state once a simulated second.
+// keyboard axes) and runs 50 frames a second, printing the state every 50 frames.
 CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 Screen.width = 1024;
 Screen.height = 640;

@@ -79,7 +79,7 @@ namespace UnityEngine {
 		public Vector3 position;
 		public Quaternion rotation = Quaternion.identity;
 		public Vector3 localScale = new Vector3(1, 1, 1);
-		public Vector3 localPosition { get { return position; } set { position = value; } }
+		public Vector3 localPosition { get { return position; } }
 		public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 		public Vector3 localEulerAngles { get { return rotation.eulerAngles; } }
