@@ -268,12 +268,12 @@ public static class Interface {
 		if(GUI.RepeatButton(rect, texture, defaultStyle))
 			return true;
 		// Touches catch held presses that GUI.RepeatButton misses. Touch y is bottom-up, so the
-		// rect is flipped against FullScreen's height.
+		// rect is flipped against the screen's height.
 		foreach(var t in Input.touches) {
 			if(t.position.x >= rect.x)
 			if(t.position.x <= rect.x + rect.width)
-			if(t.position.y >= FullScreen.height - rect.y - rect.height)
-			if(t.position.y <= FullScreen.height - rect.y)
+			if(t.position.y >= Screen.height - rect.y - rect.height)
+			if(t.position.y <= Screen.height - rect.y)
 				return true;
 		}
 		return false;

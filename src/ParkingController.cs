@@ -56,6 +56,7 @@ public class ParkingController : MonoBehaviour {
             NGameMenu.Instance.OnWon();
 			// A time scale of 0 stops physics, so the boat stays where it docked.
 			Time.timeScale = 0;
+			enabled = false;
         }
     }
 }

@@ -35,7 +35,7 @@ public class ParkingShip : MonoBehaviour {
 		if (col.gameObject.tag == "Boarder")
 			return;
 
-		if (colVel > minSpeed) {
+		if (colVel > minSpeed && hp > 0) {
 			// Damage is quadratic in speed above minSpeed. With the defaults, a 3 m/s hit does 5 +
 			// 1·2·2 = 9 hp.
 			hp -= minDamage + damageScale * (colVel-minSpeed) * (colVel-minSpeed); 
@@ -60,7 +60,7 @@ public class ParkingShip : MonoBehaviour {
 					    rightHealthBar.transform.localScale.x)/2;
 			rightHealthBar.transform.position = newPos;
 
-			// The ship dies once hp reaches 0. Later hits then trigger OnLost again.
+			// The ship dies once hp reaches 0. Later hits do nothing.
 			if (hp < float.Epsilon)
 			{
                 healthBar.SetActive(false);

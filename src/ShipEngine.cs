@@ -112,7 +112,7 @@ public class ShipEngine : MonoBehaviour {
 	
 	protected virtual void UpdateDrag ()
 	{
-		rbody.AddForce(-tform.right * rbody.velocity.x * dragMult);
+		rbody.AddForce(-tform.right * relativeVelocity.x * dragMult);
 	}
 	
 	protected virtual void ApplyGravity ()

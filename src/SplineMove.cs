@@ -36,6 +36,7 @@ public class SplineMove : MonoBehaviour {
 		if ( !displayPreview ) {
 			isPreviewEnabled = false;
 		} else {
+			isPreviewEnabled = true;
 			spheres = new GameObject[SpheresCount];
 			for(int i = 0; i < SpheresCount; i++) {
 				// Spheres are parked far off-screen until they are placed.
@@ -67,7 +68,7 @@ public class SplineMove : MonoBehaviour {
 				for(int i = 0; i < spheres.Length; i++) {
 					
 					spheres[i].transform.position = 
-						curve.GetPoint(i*0.1f/(spheres.Length/10));
+						curve.GetPoint(i*0.1f/(spheres.Length/10f));
 				}
 				
 			}

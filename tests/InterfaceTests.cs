@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -57,6 +59,12 @@ public class InterfaceTests {
 		Assert.Contains(GUI.drawn, d => d.text == "Go" && d.rect.Equals(center));
 		Assert.False(Interface.RepeatButton(center, art));
 		Input.touches[0].position.x = 450;
+		Assert.True(Interface.RepeatButton(center, art));
+		string banner = Path.Combine(AppContext.BaseDirectory, "Resources", "banner.txt");
+		File.WriteAllText(banner, "true");
+		Interface.Reinit();
+		File.WriteAllText(banner, "false");
+		Assert.True(Interface.BannerShow);
 		Assert.True(Interface.RepeatButton(center, art));
 		GUI.drawn.Clear();
 		Interface.ShadowLabel(center, "a");

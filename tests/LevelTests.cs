@@ -56,6 +56,14 @@ public class LevelTests {
 	}
 
 	[Fact]
+	public void Job1_Drive_SideDragLeavesATurnedBoatOnCourse() {
+		Level.Boat.transform.rotation = Quaternion.AngleAxis(90, Vector3.up);
+		Level.Ship.rigidbody.velocity = new Vector3(5, 0, 0);
+		Run(50);
+		Assert.Equal(0, Level.Boat.transform.position.z, 3);
+	}
+
+	[Fact]
 	public void Job1_Drive_DeviceTiltAndTouches() {
 		Application.isEditor = false;
 		Input.acceleration = new Vector3(0.09f, 0, 0);
@@ -172,8 +180,9 @@ public class LevelTests {
 		Assert.Empty(AudioSource.played);
 		Level.Ship.rigidbody.velocity = Vector3.zero;
 		Run(1);
+		Run(5);
 		Assert.Equal(InterfaceMode.Win, UserInterface.Instance.Mode);
-		Assert.Equal("win", AudioSource.played[0].clip.name);
+		Assert.Equal("win", AudioSource.played.Single().clip.name);
 		Assert.True(Level.Ship.audio.mute);
 		Assert.Equal(0, Time.timeScale);
 	}
@@ -256,6 +265,17 @@ public class LevelTests {
 		AssertNear(Level.Spline.curve.GetPoint(0.5f), spheres[20].transform.position);
 		Level.Spline.HidePreview();
 		Assert.All(spheres, s => Assert.Equal(-9999, s.transform.position.x));
+		Application.loadedLevel = 0;
+		SplineMove arc = Level.Spline.gameObject.AddComponent<SplineMove>();
+		arc.target = Level.Rock.transform;
+		arc.spherePrefab = Level.Spline.spherePrefab;
+		arc.SpheresCount = 25;
+		Run(1);
+		arc.ShowPreview();
+		Level.Rock.transform.position += new Vector3(1, 0, 0);
+		Run(1);
+		spheres = Engine.scene.Where(g => g.name == "Sphere(Clone)").Skip(40).ToArray();
+		AssertNear(arc.curve.GetPoint(24 / 25f), spheres[24].transform.position);
 	}
 
 	[Fact]

@@ -49,8 +49,9 @@ namespace UnityEngine {
 			return scene.Where(g => g.activeSelf).SelectMany(g => g.components).ToList();
 		}
 
+		// A disabled MonoBehaviour gets no FixedUpdate, Update or OnGUI.
 		static void Each(string message) {
-			foreach (Component c in Components())
+			foreach (Component c in Components().Where(c => !(c is MonoBehaviour m) || m.enabled))
 				Send(c, message);
 		}
 

@@ -46,7 +46,11 @@ namespace UnityEngine {
 			return Touched(position);
 		}
 
-		public static bool RepeatButton(Rect position, Texture image, GUIStyle style) { return Button(position, image, style); }
+		// There is no mouse here, so a held press is never seen: held touches are the caller's to read.
+		public static bool RepeatButton(Rect position, Texture image, GUIStyle style) {
+			drawn.Add((position, null, image, style));
+			return false;
+		}
 
 		// Touch y is bottom-up, GUI y top-down.
 		static bool Touched(Rect position) {

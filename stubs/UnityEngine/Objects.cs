@@ -68,7 +68,9 @@ namespace UnityEngine {
 		}
 	}
 
-	public class MonoBehaviour : Component { }
+	public class MonoBehaviour : Component {
+		public bool enabled = true;
+	}
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public class RequireComponent : Attribute {
