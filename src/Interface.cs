@@ -116,12 +116,12 @@ public static class Interface {
 		TextStyle.fontStyle = FontStyle.Bold;
 		TextStyle.alignment = TextAnchor.MiddleCenter;
 		// The font size is the shorter side / FontCoeff, e.g. 640/12 gives 53.
-		TextStyle.fontSize = (int)((float)maxButtonSize/FontCoeff);
+		TextStyle.fontSize = (int)(maxButtonSize/FontCoeff);
 		
 		ShadowTextStyle = new GUIStyle();
 		ShadowTextStyle.fontStyle = FontStyle.Bold;
 		ShadowTextStyle.alignment = TextAnchor.MiddleCenter;
-		ShadowTextStyle.fontSize = (int)((float)maxButtonSize/FontCoeff);
+		ShadowTextStyle.fontSize = (int)(maxButtonSize/FontCoeff);
 		ShadowTextStyle.normal.textColor = ShadowColor;
 		
 		// A user font takes priority over the Korean font. If a font fails to load, the style's
@@ -151,8 +151,7 @@ public static class Interface {
 	private static bool GetBannerFromFile() {
 		
 		try {
-			string filename = "banner";
-			TextAsset ta = (TextAsset)Resources.Load(filename);
+			TextAsset ta = (TextAsset)Resources.Load("banner");
 			// A missing resource or unparsable text lands in the catch and turns the banner off.
 			return bool.Parse (ta.text);
 		}
@@ -164,8 +163,7 @@ public static class Interface {
 	
 	private static void SetBundleFromFile() {
 		try {
-			string filename = "bundle";
-			TextAsset ta = (TextAsset)Resources.Load(filename);
+			TextAsset ta = (TextAsset)Resources.Load("bundle");
 			BundleID = ta.text;
 		}
         catch {

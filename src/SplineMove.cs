@@ -135,11 +135,10 @@ public class Bezier3 {
 	    var mt = 1 - t;
 	    var mt2 = mt*mt;
 	    var tt = t*t;
-	    var point = new Vector3(
+	    return new Vector3(
 	        a.x*mt2 + b.x*2*t*mt + c.x*tt,
 	        a.y*mt2 + b.y*2*t*mt + c.y*tt,
 	        a.z*mt2 + b.z*2*t*mt + c.z*tt
 	        );
-		return point;
 	}
 }
