@@ -179,10 +179,10 @@ public static class Interface {
 	}
 	
 	static void LoadResources() {
-		UnityEngine.Object[] instantiatedButtons = Resources.LoadAll("Images/Interface/UI");
+		UnityEngine.Object[] loadedButtons = Resources.LoadAll("Images/Interface/UI");
 		// Every asset in that folder must be a Texture2D with a unique name. Otherwise the cast or
 		// Add throws.
-		foreach(Texture2D button in instantiatedButtons) {
+		foreach(Texture2D button in loadedButtons) {
 			textures.Add(button.name, button);
 		}
 	}

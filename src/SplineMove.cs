@@ -85,9 +85,9 @@ public class SplineMove : MonoBehaviour {
 		Vector3 distance = targetPos - transform.position;
 		// The control point is the midpoint to the target, raised by half the distance. For a
 		// target 10 units away, it sits 5 units above the midpoint.
-		Vector3 as1 = Vector3.MoveTowards(transform.position, targetPos, distance.magnitude / 2);
+		Vector3 midpoint = Vector3.MoveTowards(transform.position, targetPos, distance.magnitude / 2);
 		
-		center = as1 + Vector3.up * distance.magnitude / 2;
+		center = midpoint + Vector3.up * distance.magnitude / 2;
 		
 		curve = new Bezier3(startPos,
 		                    center,
